@@ -71,7 +71,9 @@ cysalinExchPassDate = @cysalinExchPassDate,
 cysalinBgtDepCode=@cysalinBgtDepCode,
 tsbtemp=@tsbtemp,
 cysalinPayNoMapping=@cysalinPayNoMapping,
-cysalinGroupNo=@cysalinGroupNo
+cysalinGroupNo=@cysalinGroupNo,
+FK_VisaNo=@FK_VisaNo,
+FK_DetailNo=@FK_DetailNo
 
     FROM cysalinPrePayDtl A
     WHERE 1 = 1
@@ -158,7 +160,9 @@ cysalinExchPassDate,
 cysalinBgtDepCode,
 tsbtemp,
 cysalinPayNoMapping,
-cysalinGroupNo
+cysalinGroupNo,
+FK_VisaNo,
+FK_DetailNo
 	)
 VALUES
     (
@@ -188,7 +192,9 @@ VALUES
 @cysalinBgtDepCode,
 @tsbtemp,
 @cysalinPayNoMapping,
-@cysalinGroupNo
+@cysalinGroupNo,
+@FK_VisaNo,
+@FK_DetailNo
 	)
 ";
 

@@ -7,12 +7,12 @@ namespace braviLor.Interface.AutoMapperProfile
 
     public class cysalinPrePayDtlProfile : Profile
     {
-        protected override void Configure()
+        public cysalinPrePayDtlProfile()
         {
             // Both directions are registered because each is a separate map; without the reverse,
             // DTO to entity conversion fails.
-            Mapper.CreateMap<cysalinPrePayDtl, cysalinPrePayDtlDTO>();
-            Mapper.CreateMap<cysalinPrePayDtlDTO, cysalinPrePayDtl>();
+            CreateMap<cysalinPrePayDtl, cysalinPrePayDtlDTO>();
+            CreateMap<cysalinPrePayDtlDTO, cysalinPrePayDtl>();
         }
     }
 }
