@@ -92,14 +92,14 @@ AND  cysalinPrePayNo=@cysalinPrePayNo ";
 DELETE AP
 FROM   dbo.actpay AS AP
 JOIN cysalinPrePayDtl AS Pre
-ON AP.acmyear = Pre.tsbyear
-AND AP.acmno = Pre.tsbapplyno
-AND AP.acppayyear = Pre.tsbprepayyear
-AND AP.acppayno = Pre.tsbpaynomapping
+ON AP.acmyear = Pre.cysalinYear
+AND AP.acmno = Pre.cysalinApplyNo
+AND AP.acppayyear = Pre.cysalinPrePayYear
+AND AP.acppayno = Pre.cysalinPayNoMapping
 --CASE 才可以刪
 JOIN tsbapply AS app
-ON app.tsbyear = Pre.tsbyear
-AND app.tsbapplyno = Pre.tsbapplyno
+ON app.tsbyear = Pre.cysalinYear
+AND app.tsbapplyno = Pre.cysalinApplyNo
 WHERE  app.tsbkindnum = 'Case'
 AND  Pre.cysalinYear=@cysalinYear
 AND  Pre.cysalinApplyNo=@cysalinApplyNo 
@@ -112,21 +112,21 @@ AND  Pre.cysalinPrePayNo=@cysalinPrePayNo;
 DELETE APV
 FROM   dbo.actpayvisa AS APV
 JOIN cysalinPrePayDtl AS Pre
-ON APV.acmyear = Pre.tsbyear
-AND APV.acmno = Pre.tsbapplyno
-AND APV.acppayyear = Pre.tsbprepayyear
-AND APV.acppayno = Pre.tsbpaynomapping ----預撥號
-AND APV.acvno = Pre.tsbapplyseq
-AND APV.acmno1 = Pre.tsbdecideseq
+ON APV.acmyear = Pre.cysalinYear
+AND APV.acmno = Pre.cysalinApplyNo
+AND APV.acppayyear = Pre.cysalinPrePayYear
+AND APV.acppayno = Pre.cysalinPayNoMapping ----預撥號
+AND APV.acvno = Pre.cysalinApplySeq
+AND APV.acmno1 = Pre.cysalinDecideSeq
 AND APV.acvno1 = 1
-AND APV.acmno2 = Pre.tsbdecideseq
+AND APV.acmno2 = Pre.cysalinDecideSeq
 AND APV.acvno2 = 1
 AND APV.acvsubno = 1
-AND APV.acmnoprv = Pre.tsbapplyno
+AND APV.acmnoprv = Pre.cysalinApplyNo
 --CASE 才可以刪
 JOIN tsbapply AS app
-ON app.tsbyear = Pre.tsbyear
-AND app.tsbapplyno = Pre.tsbapplyno
+ON app.tsbyear = Pre.cysalinYear
+AND app.tsbapplyno = Pre.cysalinApplyNo
 WHERE  app.tsbkindnum = 'Case'
 AND  Pre.cysalinYear=@cysalinYear
 AND  Pre.cysalinApplyNo=@cysalinApplyNo 
