@@ -2,7 +2,6 @@ using System.Data;
 using System.Linq;
 using braviLor.Biz;
 using braviLor.Domain;
-using braviLor.Repository;
 using Xunit;
 
 [Collection("database")]
@@ -11,8 +10,6 @@ public class BizTests
     private readonly Database _db;
 
     public BizTests(Database db) => _db = db;
-
-    private cysalinPrePayDtlRepository Repository() => new cysalinPrePayDtlRepository(_db.ConnectionString, "System.Data.SqlClient");
 
     private static int[] ActApplyNos(string table, int year) =>
         Database.Sql($"SELECT acmno FROM {table} WHERE acmyear = @p0", year).Rows.Cast<DataRow>().Select(r => (int)r["acmno"]).ToArray();
@@ -29,7 +26,7 @@ public class BizTests
     [Fact]
     public void DeleteTakesOnlyTheRowMatchingAllFiveKeys()
     {
-        using var repository = Repository();
+        using var repository = _db.Repository();
         repository.Insert(Database.Detail(301, 1));
         repository.Insert(Database.Detail(301, 1, decideNo: 2));
         repository.Insert(Database.Detail(301, 1, prePayNo: 2));
@@ -43,7 +40,7 @@ public class BizTests
     [Fact]
     public void DeleteNoTriggerTakesTheActRowsOfCaseApplicationsOnly()
     {
-        using var repository = Repository();
+        using var repository = _db.Repository();
         foreach (int applyNo in new[] { 1, 2 })
         {
             repository.Insert(Database.Detail(302, applyNo));
@@ -63,7 +60,7 @@ public class BizTests
     [Fact]
     public void ServiceDeletesTheRowMatchingAllSevenKeysAndCountsIt()
     {
-        using var repository = Repository();
+        using var repository = _db.Repository();
         repository.Insert(Database.Detail(303, 1));
         repository.Insert(Database.Detail(303, 1, applySeq: 2));
         repository.Insert(Database.Detail(303, 1, decideNo: 2));

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using braviLor.Domain;
+using braviLor.Repository;
 using MyLibrary;
 using SqlServerStandIn;
 using Xunit;
@@ -26,6 +27,8 @@ public sealed class Database : IDisposable
     }
 
     public string ConnectionString { get; }
+
+    public cysalinPrePayDtlRepository Repository() => new cysalinPrePayDtlRepository(ConnectionString, "System.Data.SqlClient");
 
     public void Dispose()
     {

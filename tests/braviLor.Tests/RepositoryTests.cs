@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using braviLor.Domain;
-using braviLor.Repository;
 using Xunit;
 
 [Collection("database")]
@@ -10,8 +9,6 @@ public class RepositoryTests
     private readonly Database _db;
 
     public RepositoryTests(Database db) => _db = db;
-
-    private cysalinPrePayDtlRepository Repository() => new cysalinPrePayDtlRepository(_db.ConnectionString, "System.Data.SqlClient");
 
     [Fact]
     public void InsertedRowsReadBackByKeyAndAllWithNullKeys()
@@ -23,7 +20,7 @@ public class RepositoryTests
         full.FK_VisaNo = 9;
         full.FK_DetailNo = 10;
         var other = Database.Detail(202, 1);
-        using var repository = Repository();
+        using var repository = _db.Repository();
         Assert.Equal(1, repository.Insert(full));
         Assert.Equal(1, repository.Insert(other));
 
@@ -39,7 +36,7 @@ public class RepositoryTests
     [Fact]
     public void SelectAnyTakesTheCallersSelectWhereAndOrder()
     {
-        using var repository = Repository();
+        using var repository = _db.Repository();
         foreach (int applyNo in new[] { 1, 2, 3 })
         {
             var row = Database.Detail(203, applyNo);
@@ -57,7 +54,7 @@ public class RepositoryTests
     [Fact]
     public void UpdateTakesTheCallersSetAndWhereAndLeavesOtherRows()
     {
-        using var repository = Repository();
+        using var repository = _db.Repository();
         repository.Insert(Database.Detail(204, 1));
         repository.Insert(Database.Detail(204, 2));
 
@@ -73,7 +70,7 @@ public class RepositoryTests
     [Fact]
     public void DeleteTakesTheCallersWhere()
     {
-        using var repository = Repository();
+        using var repository = _db.Repository();
         repository.Insert(Database.Detail(205, 1));
         repository.Insert(Database.Detail(205, 2));
 
