@@ -29,7 +29,7 @@ namespace MyLibrary
             int order = pSQL.LastIndexOf("ORDER BY");
             string head = order < 0 ? pSQL : pSQL.Substring(0, order);
             string tail = order < 0 ? "" : pSQL.Substring(order);
-            if (!string.IsNullOrWhiteSpace(pSELECT)) head = new Regex(@"\*").Replace(head, pSELECT, 1);
+            if (!string.IsNullOrWhiteSpace(pSELECT)) head = new Regex(@"\*").Replace(head, m => pSELECT, 1);
             if (!string.IsNullOrWhiteSpace(pORDER)) tail = "ORDER BY " + pORDER + "\n";
             return head.DeleteSqlExtension(pWHERE) + tail;
         }
@@ -42,7 +42,7 @@ namespace MyLibrary
         public static string UpdateSqlExtension(this string pSQL, string pSET, string pWHERE)
         {
             if (!string.IsNullOrWhiteSpace(pSET))
-                pSQL = new Regex(@"\bSET\b.*?\bFROM\b", RegexOptions.Singleline).Replace(pSQL, "SET " + pSET + "\n    FROM", 1);
+                pSQL = new Regex(@"\bSET\b.*?\bFROM\b", RegexOptions.Singleline).Replace(pSQL, m => "SET " + pSET + "\n    FROM", 1);
             return pSQL.DeleteSqlExtension(pWHERE);
         }
     }
